@@ -1,0 +1,12 @@
+namespace GemstoneExplorer.Behaviors
+{
+    public enum AnimationType
+    {
+        Fade,
+        FlipHorizontal,
+        FlipVertical,
+        Rotate,
+        Scale,
+        Shake,
+    }
+}

@@ -1,0 +1,7 @@
+namespace GemstoneExplorer.Interfaces
+{
+    public interface IAdInterstitial
+    {
+        void ShowAd();
+    }
+}

@@ -1,0 +1,8 @@
+namespace GemstoneExplorer.Models
+{
+    public enum HoroMode
+    {
+        Horoscope = 1,
+        Varshaphala = 2
+    }
+}
