@@ -1,4 +1,5 @@
 // Stand-in for Plugin.InputKit: the radio button (a StackLayout, as in the library) with its text, checked state and click command.
+using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -24,11 +25,20 @@ namespace Plugin.InputKit.Shared.Controls
         /// <summary>A tap: the button is checked, then the click command runs.</summary>
         public void Click()
         {
+            if (Parent is RadioButtonGroupView group)
+                foreach (var other in group.Children.OfType<RadioButton>())
+                    other.IsChecked = false;
             IsChecked = true;
             if (ClickCommand?.CanExecute(CommandParameter) ?? false)
                 ClickCommand.Execute(CommandParameter);
         }
     }
+}
+
+namespace Plugin.InputKit.Shared.Controls
+{
+    /// <summary>Radio buttons of which one is checked: a click unchecks the others.</summary>
+    public class RadioButtonGroupView : StackLayout { }
 }
 
 namespace Plugin.InputKit.Shared.Configuration

@@ -155,12 +155,12 @@ namespace Xamarin.Forms
 
         public Page()
         {
-            Navigation = new NavigationProxy(this);
+            Proxy = new NavigationProxy(this);
             ToolbarItems = new OwnedList<ToolbarItem>(Adopt, t => t.Parent = null);
         }
 
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
-        public INavigation Navigation { get; }
+        internal INavigation Proxy { get; }
         public IList<ToolbarItem> ToolbarItems { get; }
 
         public event EventHandler Appearing;

@@ -28,6 +28,7 @@ namespace Xamarin.Forms
         public static readonly BindableProperty BackgroundColorProperty = BindableProperty.Create(nameof(BackgroundColor), typeof(Color), typeof(VisualElement), Color.Default);
         public static readonly BindableProperty OpacityProperty = BindableProperty.Create(nameof(Opacity), typeof(double), typeof(VisualElement), 1d);
         public static readonly BindableProperty ScaleProperty = BindableProperty.Create(nameof(Scale), typeof(double), typeof(VisualElement), 1d);
+        public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(nameof(IsEnabled), typeof(bool), typeof(VisualElement), true);
         public static readonly BindableProperty StyleProperty = BindableProperty.Create(nameof(Style), typeof(Style), typeof(VisualElement),
             propertyChanged: (b, o, n) => ((VisualElement)b).ApplyStyles());
 
@@ -49,9 +50,13 @@ namespace Xamarin.Forms
         public Color BackgroundColor { get => (Color)GetValue(BackgroundColorProperty); set => SetValue(BackgroundColorProperty, value); }
         public double Opacity { get => (double)GetValue(OpacityProperty); set => SetValue(OpacityProperty, value); }
         public double Scale { get => (double)GetValue(ScaleProperty); set => SetValue(ScaleProperty, value); }
+        public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
         public Style Style { get => (Style)GetValue(StyleProperty); set => SetValue(StyleProperty, value); }
         public IList<Behavior> Behaviors { get; }
         public bool IsFocused { get; private set; }
+
+        /// <summary>The navigation of the page this element is on.</summary>
+        public INavigation Navigation => this is Page page ? page.Proxy : (Parent as VisualElement)?.Navigation;
 
         public IList<string> StyleClass
         {
@@ -327,6 +332,7 @@ namespace Xamarin.Forms
         /// <summary>A press and release: the Pressed visual state, Clicked, the command, then Normal again.</summary>
         public void SendClicked()
         {
+            if (!IsEnabled) return;
             VisualStateManager.GoToState(this, "Pressed");
             Clicked?.Invoke(this, EventArgs.Empty);
             if (Command?.CanExecute(CommandParameter) ?? false)

@@ -1,3 +1,4 @@
+using GemstoneExplorer.Models;
 using GemstoneExplorer.Classes;
 using GemstoneExplorer.Interfaces;
 using Xamarin.Forms;
@@ -45,6 +46,25 @@ namespace GemstoneExplorer.Classes
         public static System.Collections.Generic.List<Entry> More = new System.Collections.Generic.List<Entry>();
 
         public static System.Collections.Generic.List<Entry> Gem_Information = new System.Collections.Generic.List<Entry>();
+
+        /// <summary>The tables of the language database: general astrology terms, and the gemstone texts.</summary>
+        public enum AstroTopic { General, Gemstone }
+
+        /// <summary>A term of the current language database, by category and head.</summary>
+        public static string GetValue(AstroTopic topic, string category, string head)
+        {
+            return DependencyService.Get<LanguageInterface>().GetValueCat(topic.ToString(), category, head);
+        }
+
+        public static string GetGen(string category, string head)
+        {
+            return GetValue(AstroTopic.General, category, head);
+        }
+
+        public static string GetSymbol(string symbol)
+        {
+            return GetGen("Symbols", symbol);
+        }
 
         public Language(string lang)
         {

@@ -1,3 +1,4 @@
+using Calculator202x;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -6,7 +6,7 @@ using Android.OS;
 using GemstoneExplorer.Classes;
 using GemstoneExplorer.Droid;
 using GemstoneExplorer.Models;
-using GemstoneExplorer.Models.LanguageModel;
+using static GemstoneExplorer.Models.LanguageModel;
 using SQLite;
 using Xamarin.Forms;
 

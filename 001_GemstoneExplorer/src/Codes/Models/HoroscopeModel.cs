@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using GemstoneExplorer.Classes;
-using GemstoneExplorer.Classes.Navigator;
+using static GemstoneExplorer.Classes.Navigator;
 
 namespace GemstoneExplorer.Models {
     public class HoroscopeModel {

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using AsyncAwaitBestPractices;
 using HoroCalc202x;
-using HoroCalc202x.CalcManager;
+using static HoroCalc202x.CalcManager;
 using GemstoneExplorer.Classes;
 using GemstoneExplorer.Models.PlanetaryModel;
 

@@ -1,9 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using GemstoneExplorer.ViewModels;
 using HoroCalc202x;
-using static GemstoneExplorer.Resources.GemstoneDesc;
-using static GemstoneExplorer.Resources.Constants;
 using GemstoneExplorer.Models;
 using GemstoneExplorer.Classes;
 
@@ -35,6 +32,48 @@ namespace GemstoneExplorer.Views.Screen {
 		public AuspiciousGemstones ()
 		{
 			InitializeComponent ();
+			LoadData ();
+		}
+
+		readonly System.Collections.Generic.Dictionary<Label, (Navigator.PredictionPages Page, int Id)> gemPages =
+			new System.Collections.Generic.Dictionary<Label, (Navigator.PredictionPages, int)> ();
+
+		/// <summary>Each card: a life area and the gem for it in this chart.</summary>
+		private void LoadData ()
+		{
+			var p1 = Globals.InterfaceLangModel.Horoscope.P1;
+			NavHead.Text = p1.GemstoneExplorer;
+			SubHead.Text = p1.AuspiciousGemstones;
+			UserName.Text = Globals.CurrentUserInfo?.Name;
+			C2Head.Text = p1.AuspiciousGemstones;
+			var gems = Globals.CalcObjects.Gemstone;
+			MainGrid.IsVisible = gems != null;
+			NoDataGrid.IsVisible = gems == null;
+			if (gems == null)
+				return;
+			MYogaPresent.Text = Language.GetValue (Language.AstroTopic.Gemstone, "Gen", "EffectOn");
+			ManglikDesc.Text = Language.GetValue (Language.AstroTopic.Gemstone, "Gen", "Introduction");
+			Fill (LuckHead, LuckValue, Gemstone.Mode.Luck, Navigator.PredictionPages.GemsForLuck, 13);
+			Fill (MentalHead, MentalValue, Gemstone.Mode.Mind, Navigator.PredictionPages.GemsForMentalPeace, 14);
+			Fill (HealthHead, HealthValue, Gemstone.Mode.Body, Navigator.PredictionPages.GemsForBody, 15);
+			Fill (FamilyHead, FamilyValue, Gemstone.Mode.Family, Navigator.PredictionPages.GemsForFamily, 16);
+			Fill (IncomeHead, IncomeValue, Gemstone.Mode.Income, Navigator.PredictionPages.GemsForIncome, 17);
+			Fill (ChildHead, ChildValue, Gemstone.Mode.Child, Navigator.PredictionPages.GemsForChild, 18);
+		}
+
+		private void Fill (Label head, Label value, Gemstone.Mode mode, Navigator.PredictionPages page, int id)
+		{
+			head.Text = Language.GetValue (Language.AstroTopic.Gemstone, "Gen", mode.ToString ());
+			value.Text = Language.GetValue (Language.AstroTopic.Gemstone, "Gemstone", Globals.CalcObjects.Gemstone.GetGemstone (mode, true).ToString ());
+			gemPages[head] = (page, id);
+		}
+
+		/// <summary>A card opens the page of its gem.</summary>
+		private void FrameClick (object sender, System.EventArgs e)
+		{
+			var text = (StackLayout)((Grid)((Frame)sender).Content).Children[1];
+			var (page, id) = gemPages[(Label)text.Children[0]];
+			Navigation.PushAsync (new Pages.Predictions (page, id), true);
 		}
 
 		private void InitializeComponent ()

@@ -1,5 +1,5 @@
 using GemstoneExplorer.Classes;
-using GemstoneExplorer.Models.UserDataModel;
+using static GemstoneExplorer.Models.UserDataModel;
 using GemstoneExplorer.ViewModel.Views_ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

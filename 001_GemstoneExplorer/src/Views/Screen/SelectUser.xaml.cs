@@ -1,6 +1,5 @@
 using System;
 using GemstoneExplorer.Classes;
-using GemstoneExplorer.Helper;
 using GemstoneExplorer.Interfaces;
 using GemstoneExplorer.Models;
 using Rg.Plugins.Popup.Services;
@@ -28,7 +27,7 @@ namespace GemstoneExplorer.Views.Screen
             var count = ApplikeModel.Get();
             if (!count.IsNeverShow && count.LikeCount >= 6)
             {
-                PopupNavigation.Instance.PushAsync(new PopUps.LikeAppPopUp());
+                PopupNavigation.Instance.PushAsync(new GemstoneExplorer.PopUps.LikeAppPopUp());
             }
             else
                 DependencyService.Get<IAndroidMethods>().CloseAppWithToast();

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using GemstoneExplorer.API;
 using GemstoneExplorer.Classes;
 using GemstoneExplorer.Models;
-using GemstoneExplorer.Models.AstroAPIModel;
+using static GemstoneExplorer.Models.AstroAPIModel;
 using GemstoneExplorer.Views.Forms;
 using GemstoneExplorer.Views.PopUps;
 using Rg.Plugins.Popup.Services;
@@ -68,8 +68,8 @@ namespace GemstoneExplorer.Views.Screen
 
                 userLoginInfo.Name = name.Trim();
                 userLoginInfo.EmailId = emailId.Trim();
-                userLoginInfo.Password = Encryption.Encrypt(pswd.Trim(), "Sorry, can't share the password");
-                userLoginInfo.Platform = UserLoginInfoModel.AuthPlatform.Email;
+                userLoginInfo.Password = Encryption.Encrypt(pswd.Trim(), "ENCRYPTION_KEY_PLACEHOLDER");
+                userLoginInfo.Platform = AuthPlatform.Email;
 
                 if (await SignUpStep1(userLoginInfo))
                 {

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 
 namespace GemstoneExplorer.Models {
-    public class InterfaceLangModel {
+    public class InterfaceLanguage {
         [JsonProperty("horoscope")]
         public Horoscope Horoscope {
             get;

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using GemstoneExplorer.Models;
-using GemstoneExplorer.Models.LoginModel;
-using GemstoneExplorer.Models.SettingsModel;
+using static GemstoneExplorer.Models.LoginModel;
+using static GemstoneExplorer.Models.SettingsModel;
+using static GemstoneExplorer.Models.UserDataModel;
+using static GemstoneExplorer.Models.AppStartManager;
 using SQLite;
 
 namespace GemstoneExplorer.Interfaces
@@ -30,5 +32,6 @@ namespace GemstoneExplorer.Interfaces
         int InsertUserLoginInfo();
         int UpdateUserLoginInfo();
         Login GetUserLoginInfo();
+        LanguageModel GetLanguage(string lang, out List<Classes.Language.Entry> itemTypes, out List<Classes.Language.Entry> parameterTypes, out List<Classes.Language.Entry> parameterSubTypes, out List<Classes.Language.Entry> shapes, out List<Classes.Language.Entry> clarities, out List<Classes.Language.Entry> colors, out List<Classes.Language.Entry> provenances, out List<Classes.Language.Entry> starts, out List<Classes.Language.Entry> cutGradeSymmetries, out List<Classes.Language.Entry> results, out List<Classes.Language.Entry> birthstones, out List<Classes.Language.Entry> labels, out List<Classes.Language.Entry> more, out List<Classes.Language.Entry> gemInformation);
     }
 }

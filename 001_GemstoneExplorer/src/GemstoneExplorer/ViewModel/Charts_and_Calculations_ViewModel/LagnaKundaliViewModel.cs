@@ -1,5 +1,6 @@
 using AsyncAwaitBestPractices;
 using GemstoneExplorer.Classes;
+using GemstoneExplorer.Models;
 using GemstoneExplorer.Views.Controls;
 using ManglikYoga.Views.Controls;
 using System;

@@ -385,11 +385,11 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                     break;
 
                 case "3":
-                    Navigate(Navigator.PredictionPages.PlanetaryPositions, id);
+                    Navigate(Navigator.PredictionPages.LagnaKundali, id);
                     break;
 
                 case "4":
-                    Navigate(Navigator.PredictionPages.LagnaKundali, id);
+                    Navigate(Navigator.PredictionPages.PlanetaryPositions, id);
                     break;
 
                 case "5":

@@ -1,6 +1,5 @@
 using GemstoneExplorer.Classes;
-using GemstoneExplorer.Classes.Navigator;
-using GemstoneExplorer.Resources;
+using static GemstoneExplorer.Classes.Navigator;
 using GemstoneExplorer.ViewModel.Views_ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,5 @@
 using GemstoneExplorer.Models;
-using GemstoneExplorer.Models.UserDataModel;
-using GemstoneExplorer.Services;
+using static GemstoneExplorer.Models.UserDataModel;
 using GemstoneExplorer.ViewModel.Pages_ViewModel;
 using Microsoft.AppCenter.Crashes;
 using System;

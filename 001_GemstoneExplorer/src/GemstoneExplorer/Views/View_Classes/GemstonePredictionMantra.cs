@@ -1,5 +1,4 @@
 using GemstoneExplorer.Classes;
-using GemstoneExplorer.Model;
 using GemstoneExplorer.Views.Controls;
 using HoroCalc202x;
 using Microsoft.AppCenter.Crashes;

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using FFImageLoading.Forms;
 
-using GemstoneExplorer.Resx;
 
 namespace GemstoneExplorer.Views.Controls
 {

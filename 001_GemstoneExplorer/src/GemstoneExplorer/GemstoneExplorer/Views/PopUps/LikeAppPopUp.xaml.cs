@@ -1,4 +1,4 @@
-using GemstoneExplorer.Classes.Globals;
+using static GemstoneExplorer.Classes.Globals;
 using Rg.Plugins.Popup.Animations;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;

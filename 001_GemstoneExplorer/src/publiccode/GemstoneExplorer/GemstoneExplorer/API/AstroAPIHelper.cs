@@ -1,5 +1,5 @@
 using GemstoneExplorer.Models;
-using GemstoneExplorer.Models.AstroAPIModel;
+using static GemstoneExplorer.Models.AstroAPIModel;
 using Newtonsoft.Json;
 using RestSharp;
 using System;
@@ -12,7 +12,7 @@ namespace GemstoneExplorer.API
     public class AstroAPIHelper
     {
         #region declare
-        public string baseUrl = "https://horoscope-service.example/";
+        public string baseUrl = Environment.GetEnvironmentVariable("HOROSCOPE_SERVICE_URL") ?? "https://horoscope-service.example/";
         public RestClient restClient;
         public RestRequest restRequest;
         #endregion

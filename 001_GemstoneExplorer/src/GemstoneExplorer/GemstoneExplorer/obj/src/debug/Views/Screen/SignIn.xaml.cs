@@ -6,7 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;
 using GemstoneExplorer.API;
-using GemstoneExplorer.Models.UserLoginInfoModel;
+using static GemstoneExplorer.Models.UserLoginInfoModel;
 using Rg.Plugins.Popup.Services;
 using GemstoneExplorer.Views.PopUps;
 using Xamarin.Essentials;
