@@ -270,7 +270,8 @@ namespace Xamarin.Forms
     {
         Element parent;
 
-        public string ClassId { get; set; }
+        public static readonly BindableProperty ClassIdProperty = BindableProperty.Create(nameof(ClassId), typeof(string), typeof(Element));
+        public string ClassId { get => (string)GetValue(ClassIdProperty); set => SetValue(ClassIdProperty, value); }
         public string StyleId { get; set; }
 
         public Element Parent

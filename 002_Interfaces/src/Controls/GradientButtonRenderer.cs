@@ -13,6 +13,7 @@ using Xamarin.Forms.Platform.Android;
 using Button = Xamarin.Forms.Button;
 using Color = Android.Graphics.Color;
 
+[assembly: ExportRenderer(typeof(GradientButton), typeof(GemstoneExplorer.Droid.GradientButtonRenderer))]
 namespace GemstoneExplorer.Droid
 {
     internal class GradientButtonRenderer : ButtonRenderer

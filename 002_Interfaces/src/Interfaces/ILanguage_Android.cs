@@ -7,9 +7,11 @@ using GemstoneExplorer.Classes;
 using GemstoneExplorer.Droid;
 using GemstoneExplorer.Models;
 using static GemstoneExplorer.Models.LanguageModel;
+using static GemstoneExplorer.Models.AstroDataModel;
 using SQLite;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(GemstoneExplorer.Interfaces.Droid.ILanguage_Andoird))]
 namespace GemstoneExplorer.Interfaces.Droid
 {
     public class ILanguage_Andoird : LanguageInterface

@@ -2,13 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using GemstoneExplorer.Classes;
+using GemstoneExplorer.Interfaces;
 using GemstoneExplorer.Models;
+using static GemstoneExplorer.Models.AppStartManager;
+using static GemstoneExplorer.Models.UserDataModel;
 using GemstoneExplorer.Droid;
 using Android.Content.Res;
 using SQLite;
 using Android.OS;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(GemstoneExplorer.Droid.ISQLite_Android))]
 namespace GemstoneExplorer.Droid
 {
     public class ISQLite_Android : ISQLite
@@ -208,6 +212,11 @@ namespace GemstoneExplorer.Droid
             object[] queryParam = { Globals.LoginModel.Name, Globals.LoginModel.EmailId, Globals.LoginModel.Active };
             int numberRows = con.Execute(Query, queryParam);
             return numberRows;
+        }
+
+        public LanguageModel GetLanguage(string lang, out List<Language.Entry> itemTypes, out List<Language.Entry> parameterTypes, out List<Language.Entry> parameterSubTypes, out List<Language.Entry> shapes, out List<Language.Entry> clarities, out List<Language.Entry> colors, out List<Language.Entry> provenances, out List<Language.Entry> starts, out List<Language.Entry> cutGradeSymmetries, out List<Language.Entry> results, out List<Language.Entry> birthstones, out List<Language.Entry> labels, out List<Language.Entry> more, out List<Language.Entry> gemInformation)
+        {
+            return GetConnection().GetLanguage(lang, out itemTypes, out parameterTypes, out parameterSubTypes, out shapes, out clarities, out colors, out provenances, out starts, out cutGradeSymmetries, out results, out birthstones, out labels, out more, out gemInformation);
         }
 
         public Models.LoginModel.Login GetUserLoginInfo()
