@@ -70,6 +70,11 @@ static class Program
     {
         var parts = line.Split(' ', 3);
         object target = parts.Length > 1 && int.TryParse(parts[1], out var index) && index >= 0 && index < items.Count ? items[index] : null;
+        if (target == null && parts[0] is "tap" or "type" or "date" or "time")
+        {
+            Console.WriteLine("[device] no element " + (parts.Length > 1 ? parts[1] : ""));
+            return;
+        }
         switch (parts[0])
         {
             case "tap": Tap(target); break;

@@ -184,7 +184,7 @@ namespace Xamarin.Forms
             Disappearing?.Invoke(this, EventArgs.Empty);
         }
 
-        internal override IEnumerable<Element> LogicalChildren => base.LogicalChildren.Concat(ToolbarItems);
+        internal override IEnumerable<Element> LogicalChildren => base.LogicalChildren.Concat(ToolbarItems).Append(NavigationPage.GetTitleView(this));
     }
 
     [ContentProperty("Content")]

@@ -76,6 +76,7 @@ namespace Xamarin.Forms
 
         public bool Focus()
         {
+            if (IsFocused) return true;
             IsFocused = true;
             Focused?.Invoke(this, new FocusEventArgs(this, true));
             return true;
@@ -83,17 +84,9 @@ namespace Xamarin.Forms
 
         public void Unfocus()
         {
+            if (!IsFocused) return;
             IsFocused = false;
             Unfocused?.Invoke(this, new FocusEventArgs(this, false));
-        }
-
-        internal override IEnumerable<Element> LogicalChildren
-        {
-            get
-            {
-                if (IsSet(NavigationPage.TitleViewProperty))
-                    yield return NavigationPage.GetTitleView(this);
-            }
         }
 
         protected override void OnParentSet()

@@ -23,7 +23,7 @@ namespace GemstoneExplorer.Classes
     {
         /// <summary>The main database, shipped as an asset and copied to the app's folder on the first start.</summary>
         public const string DbName = "GemstoneExplorer.db";
-        public static string PersonalPath => Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+        public static string PersonalPath => Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
         public static string DbAndroidPath => Path.Combine(PersonalPath, DbName);
         public static string InterfaceAndroidPath { get; set; }
 
