@@ -4,6 +4,8 @@ using GemstoneExplorer.Interfaces;
 using GemstoneExplorer.Models;
 using GemstoneExplorer.Views.Forms;
 using GemstoneExplorer.Views.Pages;
+using GemstoneExplorer.PopUps;
+using Rg.Plugins.Popup.Services;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
@@ -85,6 +87,7 @@ namespace GemstoneExplorer
             {
                 appUpdate.ShowDate = now;
                 AppUpdateModel.Update(appUpdate);
+                Device.BeginInvokeOnMainThread(() => PopupNavigation.Instance.PushAsync(new UpdateAppPopUp()));
             }
         }
 

@@ -182,11 +182,20 @@ static class Program
     static void Line(StringBuilder text, object element, string kind, string value)
     {
         var name = (element as Element)?.StyleId;
-        text.AppendLine($"[{items.Count}] {kind}{(string.IsNullOrEmpty(name) ? "" : "#" + name)}: {value}");
+        var place = "";
+        if (string.IsNullOrEmpty(name))
+            for (var parent = (element as Element)?.Parent; parent != null && !(parent is Page); parent = parent.Parent)
+                if (!string.IsNullOrEmpty(parent.StyleId)) { place = "@" + parent.StyleId; break; }
+        text.AppendLine($"[{items.Count}] {kind}{(string.IsNullOrEmpty(name) ? place : "#" + name)}: {value}");
         items.Add(element);
     }
 
-    static string Texts(Element element) => string.Join(" | ", Flatten(element).OfType<Label>().Where(l => l.IsVisible && !string.IsNullOrEmpty(l.Text)).Select(l => l.Text));
+    /// <summary>What a tappable area shows: its labels' texts, or else its images.</summary>
+    static string Texts(Element element)
+    {
+        var texts = Flatten(element).OfType<Label>().Where(l => !string.IsNullOrEmpty(l.Text)).Select(l => l.Text).ToList();
+        return string.Join(" | ", texts.Count > 0 ? texts : Flatten(element).OfType<Image>().Select(i => i.Source?.ToString()));
+    }
 
     static IEnumerable<Element> Flatten(Element element) => new[] { element }.Concat(element.Descendants().Where(d => !(d is VisualElement v) || v.IsVisible));
 

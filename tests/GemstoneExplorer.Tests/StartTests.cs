@@ -1,0 +1,46 @@
+using System.Linq;
+using Xunit;
+
+namespace GemstoneExplorer.Tests
+{
+    /// <summary>First start and the language choice.</summary>
+    public class StartTests
+    {
+        [Fact]
+        public void FirstStartInEnglishThenTheMenuPageOnTheNextStart()
+        {
+            var phone = new Phone();
+            phone.Expect("Choose Language");
+            Assert.Equal(new[] { "(x) ", "( ) " }, phone.All("Radio").Select(r => r.Value));
+            phone.Tap("SUBMIT");
+            Assert.Equal("Enter your birth details", phone.Value("lblBirthDetails"));
+            Assert.Empty(phone.All("Loading"));
+            using (var db = phone.Database())
+            {
+                Assert.Equal(1, db.ExecuteScalar<int>("SELECT appStartCount FROM appStart"));
+                Assert.Equal("en", db.ExecuteScalar<string>("SELECT selectedLanguageCode FROM settings"));
+            }
+
+            using var again = phone.Restart();
+            again.Expect("Enter your birth details").Menu().Expect("Home");
+            using (var db = again.Database())
+                Assert.Equal(1, db.ExecuteScalar<int>("SELECT likeCount FROM applike"));
+        }
+
+        [Fact]
+        public void HindiThenEnglishAgainFromTheMenu()
+        {
+            using var phone = new Phone();
+            phone.Tap("Hindi", 1).Tap("SUBMIT");
+            Assert.Equal("अपना जन्म विवरण दर्ज करें", phone.Value("lblBirthDetails"));
+            phone.Back().Menu();
+            phone.Expect("भाषा बदलें");
+            phone.Tap("भाषा बदलें");
+            phone.Expect("भाषा चुनें");
+            phone.Tap("English", 1).Tap("जमा करें");
+            phone.Expect("Enter your birth details");
+            phone.Menu();
+            phone.Expect("Change Language");
+        }
+    }
+}
