@@ -134,7 +134,14 @@ namespace GemstoneExplorer.Tests
             return this;
         }
 
-        public Phone Tap(string nameOrText, int skip = 0) => Do($"tap {Find(nameOrText, skip).Index}");
+        static bool Touchable(Item i) => i.Kind.StartsWith("Tap(") || i.Kind is "Button" or "Radio" or "Row" or "Toolbar";
+
+        /// <summary>Taps what has this name or text: a button, row or tappable area before anything else that shows it.</summary>
+        public Phone Tap(string nameOrText, int skip = 0)
+        {
+            var touchable = Screen.Where(i => Touchable(i) && (i.Name == nameOrText || i.Value == nameOrText)).ToList();
+            return Do($"tap {(touchable.Count > skip ? touchable[skip] : Find(nameOrText, skip)).Index}");
+        }
         public Phone Type(string name, string text) => Do($"type {Find(name).Index} {text}");
         public Phone Back() => Do("back");
         public Phone Menu() => Do("menu");

@@ -51,7 +51,8 @@ namespace GemstoneExplorer.Views.Screen {
 			NoDataGrid.IsVisible = gems == null;
 			if (gems == null)
 				return;
-			MYogaPresent.Text = Language.GetValue (Language.AstroTopic.Gemstone, "Gen", "EffectOn");
+			MYogaPresent.Text = Language.GetGen ("GEN", "Lagna") + " " + Language.GetSymbol (":") + " "
+				+ Language.GetGen ("Rashi", ((int)Globals.CalcObjects.BaseAst.LagnaNum).ToString ());
 			ManglikDesc.Text = Language.GetValue (Language.AstroTopic.Gemstone, "Gen", "Introduction");
 			Fill (LuckHead, LuckValue, Gemstone.Mode.Luck, Navigator.PredictionPages.GemsForLuck, 13);
 			Fill (MentalHead, MentalValue, Gemstone.Mode.Mind, Navigator.PredictionPages.GemsForMentalPeace, 14);
