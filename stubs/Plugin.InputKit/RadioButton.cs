@@ -7,7 +7,8 @@ namespace Plugin.InputKit.Shared.Controls
 {
     public class RadioButton : StackLayout
     {
-        public static readonly BindableProperty IsCheckedProperty = BindableProperty.Create(nameof(IsChecked), typeof(bool), typeof(RadioButton), false, BindingMode.TwoWay);
+        public static readonly BindableProperty IsCheckedProperty = BindableProperty.Create(nameof(IsChecked), typeof(bool), typeof(RadioButton), false, BindingMode.TwoWay,
+            propertyChanged: (b, o, n) => { if ((bool)n && ((RadioButton)b).Parent is RadioButtonGroupView group) group.Checked((RadioButton)b); });
         public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(RadioButton));
         public static readonly BindableProperty ClickCommandProperty = BindableProperty.Create(nameof(ClickCommand), typeof(ICommand), typeof(RadioButton));
         public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(RadioButton));
@@ -25,9 +26,6 @@ namespace Plugin.InputKit.Shared.Controls
         /// <summary>A tap: the button is checked, then the click command runs.</summary>
         public void Click()
         {
-            if (Parent is RadioButtonGroupView group)
-                foreach (var other in group.Children.OfType<RadioButton>())
-                    other.IsChecked = false;
             IsChecked = true;
             if (ClickCommand?.CanExecute(CommandParameter) ?? false)
                 ClickCommand.Execute(CommandParameter);
@@ -37,8 +35,15 @@ namespace Plugin.InputKit.Shared.Controls
 
 namespace Plugin.InputKit.Shared.Controls
 {
-    /// <summary>Radio buttons of which one is checked: a click unchecks the others.</summary>
-    public class RadioButtonGroupView : StackLayout { }
+    /// <summary>Radio buttons of which one is checked: checking one unchecks the others.</summary>
+    public class RadioButtonGroupView : StackLayout
+    {
+        internal void Checked(RadioButton radio)
+        {
+            foreach (var other in Children.OfType<RadioButton>().Where(r => r != radio))
+                other.IsChecked = false;
+        }
+    }
 }
 
 namespace Plugin.InputKit.Shared.Configuration

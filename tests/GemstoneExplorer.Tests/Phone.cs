@@ -139,7 +139,7 @@ namespace GemstoneExplorer.Tests
         /// <summary>Taps what has this name or text: a button, row or tappable area before anything else that shows it.</summary>
         public Phone Tap(string nameOrText, int skip = 0)
         {
-            var touchable = Screen.Where(i => Touchable(i) && (i.Name == nameOrText || i.Value == nameOrText)).ToList();
+            var touchable = Screen.Where(i => Touchable(i) && (i.Name == nameOrText || i.Value == nameOrText)).OrderBy(i => i.Kind.StartsWith("Tap(") ? 0 : 1).ToList();
             return Do($"tap {(touchable.Count > skip ? touchable[skip] : Find(nameOrText, skip)).Index}");
         }
         public Phone Type(string name, string text) => Do($"type {Find(name).Index} {text}");
