@@ -186,7 +186,7 @@ static class Program
         if (string.IsNullOrEmpty(name))
             for (var parent = (element as Element)?.Parent; parent != null && !(parent is Page); parent = parent.Parent)
                 if (!string.IsNullOrEmpty(parent.StyleId)) { place = "@" + parent.StyleId; break; }
-        text.AppendLine($"[{items.Count}] {kind}{(string.IsNullOrEmpty(name) ? place : "#" + name)}: {value}");
+        text.AppendLine($"[{items.Count}] {kind}{(string.IsNullOrEmpty(name) ? place : "#" + name)}: {value?.Replace("\r", "").Replace("\n", "\\n")}");
         items.Add(element);
     }
 

@@ -53,6 +53,7 @@ namespace Xamarin.Forms
         }
     }
 
+    [ContentProperty("Value")]
     public sealed class Setter
     {
         public BindableProperty Property { get; set; }

@@ -30,7 +30,9 @@ namespace GemstoneExplorer.Tests
         /// <summary>An app started before (its database in place, language chosen), with these persons stored, started again.</summary>
         public static Phone Installed(string language = "en", params object[][] persons) => Installed(language, null, persons);
 
-        public static Phone Installed(string language, Action<SQLite.SQLiteConnection> setup, params object[][] persons)
+        public static Phone Installed(string language, Action<SQLite.SQLiteConnection> setup, params object[][] persons) => Installed(language, setup, null, persons);
+
+        public static Phone Installed(string language, Action<SQLite.SQLiteConnection> setup, Dictionary<string, string> environment, params object[][] persons)
         {
             var home = Directory.CreateTempSubdirectory("phone").FullName;
             var documents = Directory.CreateDirectory(Path.Combine(home, "Documents")).FullName;
@@ -46,7 +48,7 @@ namespace GemstoneExplorer.Tests
                         "VALUES (?,?,?,?,?,?,?,?,?,?,?,?)", person);
                 setup?.Invoke(connection);
             }
-            return new Phone(home);
+            return new Phone(home, environment);
         }
 
         /// <summary>The app's database, as the app left it.</summary>

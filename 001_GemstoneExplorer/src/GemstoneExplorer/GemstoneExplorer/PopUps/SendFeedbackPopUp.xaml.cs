@@ -109,8 +109,9 @@ namespace GemstoneExplorer.PopUps
 
         public Task<ApiProperty> Sendfeedback(string message, string appname, string IpAdress)
         {
-            var client = new RestClient("https://valtevia.example");
-            RestRequest request = new RestRequest("https://valtevia.example/api/feedback");
+            var baseUrl = Environment.GetEnvironmentVariable("FEEDBACK_SERVICE_URL") ?? "https://valtevia.example";
+            var client = new RestClient(baseUrl);
+            RestRequest request = new RestRequest(baseUrl + "/api/feedback");
             request.Method = RestSharp.Method.POST;
             request.AddParameter("secret", "YOUR_FEEDBACK_SECRET");
             request.AddParameter("message", message);
