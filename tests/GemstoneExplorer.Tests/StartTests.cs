@@ -22,7 +22,7 @@ namespace GemstoneExplorer.Tests
             }
 
             using var again = phone.Restart();
-            again.Expect("Enter your birth details").Menu().Expect("Home");
+            again.Expect("A new version of the app is available.").Tap("LATER").Expect("Enter your birth details").Menu().Expect("Home");
             using (var db = again.Database())
                 Assert.Equal(1, db.ExecuteScalar<int>("SELECT likeCount FROM applike"));
         }
@@ -31,13 +31,13 @@ namespace GemstoneExplorer.Tests
         public void HindiThenEnglishAgainFromTheMenu()
         {
             using var phone = new Phone();
-            phone.Tap("Hindi", 1).Tap("SUBMIT");
+            phone.Tap("Hindi").Tap("SUBMIT");
             Assert.Equal("अपना जन्म विवरण दर्ज करें", phone.Value("lblBirthDetails"));
             phone.Back().Menu();
             phone.Expect("भाषा बदलें");
             phone.Tap("भाषा बदलें");
             phone.Expect("भाषा चुनें");
-            phone.Tap("English", 1).Tap("जमा करें");
+            phone.Tap("English").Tap("जमा करें");
             phone.Expect("Enter your birth details");
             phone.Menu();
             phone.Expect("Change Language");
