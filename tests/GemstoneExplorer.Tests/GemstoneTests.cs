@@ -8,7 +8,17 @@ namespace GemstoneExplorer.Tests
     /// family 2nd Leo → Sun, income 11th Taurus → Venus, children 5th Scorpio → Mars.</summary>
     public class GemstoneTests
     {
-        static Phone Horoscope() => Phone.Installed("en", Phone.Asha).Tap("IconView.png");
+        static Phone Horoscope(string language = "en") => Phone.Installed(language, Phone.Asha).Tap("IconView.png");
+
+        /// <summary>How many elements each page shows, from page 1 through Next to the last.</summary>
+        static List<int> Walk(string language, string firstTile)
+        {
+            using var phone = Horoscope(language).Tap(firstTile);
+            var counts = new List<int> { phone.Screen.Count };
+            while (phone.Shows("IconNext.png"))
+                counts.Add(phone.Tap("IconNext.png").Screen.Count);
+            return counts;
+        }
 
         [Fact]
         public void AuspiciousGemstonesShowEachLifeAreaWithItsGemAndOpenItsPage()
@@ -37,6 +47,14 @@ namespace GemstoneExplorer.Tests
             Assert.Equal("Diamond (Heera)", phone.Value("lblHeading"));
             phone.Expect("Effect on : Gemstone for income.").Expect("Diamond (Heera) is the gem of Venus.").Expect("0.5 to 1 carats.")
                 .Expect("On the middle finger of the working hand.").Expect("Substitutes: white sapphire, zircon.");
+        }
+
+        [Fact]
+        public void EveryPageInHindiShowsEverythingItShowsInEnglish()
+        {
+            var english = Walk("en", "Birth Details");
+            Assert.Equal(18, english.Count);
+            Assert.Equal(english, Walk("hi", "जन्म विवरण"));
         }
 
         [Fact]
