@@ -100,7 +100,6 @@ namespace Android.App
         internal static readonly List<Activity> Stack = new List<Activity>();
 
         public Context ApplicationContext => Application.Context;
-        public bool IsFinishing { get; private set; }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
 
@@ -120,7 +119,6 @@ namespace Android.App
 
         public void Finish()
         {
-            IsFinishing = true;
             Stack.Remove(this);
             if (Stack.Count == 0)
                 Application.Closed?.Invoke();
@@ -205,7 +203,6 @@ namespace Android.Views
         public Animation.StateListAnimator StateListAnimator { get; set; }
         public void SetBackground(Graphics.Drawables.Drawable background) => Background = background;
 
-        internal void SendTouch(MotionEventActions action) => Touch?.Invoke(this, new TouchEventArgs { Event = new MotionEvent { Action = action } });
     }
 }
 

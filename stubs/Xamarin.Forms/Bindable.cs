@@ -126,14 +126,6 @@ namespace Xamarin.Forms
             Changed(property, old, property.DefaultValue);
         }
 
-        public void ClearValue(BindableProperty property)
-        {
-            var old = GetValue(property);
-            values.Remove(property);
-            styled.Remove(property);
-            Changed(property, old, property.DefaultValue);
-        }
-
         void SetValueCore(BindableProperty property, object value)
         {
             value = ValueConverter.Convert(value, property.ReturnType);
@@ -161,12 +153,6 @@ namespace Xamarin.Forms
         }
 
         public void SetBinding(BindableProperty targetProperty, string path) => SetBinding(targetProperty, new Binding(path));
-
-        public void RemoveBinding(BindableProperty property)
-        {
-            if (bindings.Remove(property, out var old))
-                old.Detach();
-        }
 
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
             => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -107,16 +107,10 @@ namespace Xamarin.Forms
 
     public interface INavigation
     {
-        IReadOnlyList<Page> NavigationStack { get; }
-        IReadOnlyList<Page> ModalStack { get; }
         Task PushAsync(Page page);
         Task PushAsync(Page page, bool animated);
-        Task<Page> PopAsync();
-        Task<Page> PopAsync(bool animated);
         Task PushModalAsync(Page page);
         Task PushModalAsync(Page page, bool animated);
-        Task<Page> PopModalAsync();
-        Task<Page> PopModalAsync(bool animated);
     }
 
     /// <summary>A page's navigation: pushes go to the NavigationPage that holds the page, modal pushes to the application.</summary>
@@ -137,16 +131,10 @@ namespace Xamarin.Forms
 
         static Application App => Application.Current;
 
-        public IReadOnlyList<Page> NavigationStack => Owner.Stack;
-        public IReadOnlyList<Page> ModalStack => App.ModalStack;
         public Task PushAsync(Page page) => Owner.PushAsync(page);
         public Task PushAsync(Page page, bool animated) => Owner.PushAsync(page);
-        public Task<Page> PopAsync() => Owner.PopAsync();
-        public Task<Page> PopAsync(bool animated) => Owner.PopAsync();
         public Task PushModalAsync(Page page) { App.PushModal(page); return Task.CompletedTask; }
         public Task PushModalAsync(Page page, bool animated) => PushModalAsync(page);
-        public Task<Page> PopModalAsync() => Task.FromResult(App.PopModal());
-        public Task<Page> PopModalAsync(bool animated) => PopModalAsync();
     }
 
     public class Page : VisualElement
@@ -207,9 +195,7 @@ namespace Xamarin.Forms
         public NavigationPage() { }
         public NavigationPage(Page root) { Push(root); }
 
-        internal IReadOnlyList<Page> Stack => stack;
         public Page CurrentPage => stack.LastOrDefault();
-        public Page RootPage => stack.FirstOrDefault();
 
         public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
         public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
@@ -293,9 +279,6 @@ namespace Xamarin.Forms
 
     public static class Device
     {
-        public const string Android = "Android";
-        public static string RuntimePlatform => Android;
-
         public static void BeginInvokeOnMainThread(Action action) => MainThread.Post(action);
 
         public static double GetNamedSize(NamedSize size, Type targetElementType)
@@ -337,8 +320,6 @@ namespace Xamarin.Forms
         }
     }
 
-    public enum DependencyFetchTarget { GlobalInstance, NewInstance }
-
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public sealed class DependencyAttribute : Attribute
     {
@@ -366,7 +347,7 @@ namespace Xamarin.Forms
         }
 
         /// <summary>The implementation registered, or named by [assembly: Dependency] in a loaded assembly.</summary>
-        public static T Get<T>(DependencyFetchTarget fetchTarget = DependencyFetchTarget.GlobalInstance) where T : class
+        public static T Get<T>() where T : class
         {
             Type implementor;
             lock (registered)
@@ -375,8 +356,6 @@ namespace Xamarin.Forms
                     .FirstOrDefault(t => typeof(T).IsAssignableFrom(t));
             if (implementor == null)
                 return null;
-            if (fetchTarget == DependencyFetchTarget.NewInstance)
-                return (T)Activator.CreateInstance(implementor, true);
             return (T)instances.GetOrAdd(implementor, t => Activator.CreateInstance(t, true));
         }
     }

@@ -134,7 +134,6 @@ namespace Xamarin.Forms
     {
         readonly Func<double, double> function;
         public Easing(Func<double, double> easingFunc) { function = easingFunc; }
-        public double Ease(double v) => function(v);
         public static readonly Easing SinIn = new Easing(x => 1 - Math.Cos(x * Math.PI / 2));
         public static readonly Easing SinOut = new Easing(x => Math.Sin(x * Math.PI / 2));
     }
@@ -154,7 +153,6 @@ namespace Xamarin.Forms
         public event EventHandler CanExecuteChanged;
         public bool CanExecute(object parameter) => canExecute == null || canExecute(parameter);
         public void Execute(object parameter) => execute(parameter);
-        public void ChangeCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     public sealed class Command<T> : Command
