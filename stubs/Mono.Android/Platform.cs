@@ -98,18 +98,17 @@ namespace Xamarin.Forms.Platform.Android
     {
         static readonly ConditionalWeakTable<Element, object> made = new ConditionalWeakTable<Element, object>();
 
-        static List<ExportRendererAttribute> Registered => AppDomain.CurrentDomain.GetAssemblies()
-            .SelectMany(a => a.GetCustomAttributes<ExportRendererAttribute>()).ToList();
+        static readonly Lazy<List<ExportRendererAttribute>> registered = new Lazy<List<ExportRendererAttribute>>(() =>
+            AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetCustomAttributes<ExportRendererAttribute>()).ToList());
 
         /// <summary>Creates the renderer of an element when it is first shown (the registration for its nearest type).</summary>
         public static void Show(VisualElement element)
         {
             if (made.TryGetValue(element, out _))
                 return;
-            var registered = Registered;
             for (var type = element.GetType(); type != null; type = type.BaseType)
             {
-                var export = registered.FirstOrDefault(r => r.Target == type);
+                var export = registered.Value.FirstOrDefault(r => r.Target == type);
                 if (export == null) continue;
                 var renderer = (IVisualElementRenderer)Activator.CreateInstance(export.Handler, global::Android.App.Application.Context);
                 made.Add(element, renderer);

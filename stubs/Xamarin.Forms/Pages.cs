@@ -338,7 +338,7 @@ namespace Xamarin.Forms
     public static class DependencyService
     {
         static readonly List<Type> registered = new List<Type>();
-        static readonly ConcurrentDictionary<Type, object> instances = new ConcurrentDictionary<Type, object>();
+        static readonly ConcurrentDictionary<Type, object> services = new ConcurrentDictionary<Type, object>();
 
         public static void Register<T>() where T : class => Register<T, T>();
         public static void Register<T, TImpl>() where T : class where TImpl : class, T
@@ -349,6 +349,8 @@ namespace Xamarin.Forms
         /// <summary>The implementation registered, or named by [assembly: Dependency] in a loaded assembly.</summary>
         public static T Get<T>() where T : class
         {
+            if (services.TryGetValue(typeof(T), out var service))
+                return (T)service;
             Type implementor;
             lock (registered)
                 implementor = registered.Concat(AppDomain.CurrentDomain.GetAssemblies()
@@ -356,7 +358,7 @@ namespace Xamarin.Forms
                     .FirstOrDefault(t => typeof(T).IsAssignableFrom(t));
             if (implementor == null)
                 return null;
-            return (T)instances.GetOrAdd(implementor, t => Activator.CreateInstance(t, true));
+            return (T)services.GetOrAdd(typeof(T), _ => Activator.CreateInstance(implementor, true));
         }
     }
 }
