@@ -9,11 +9,21 @@ namespace GemstoneExplorer.Tests
         [Fact]
         public void UnicodeToKrutiDevAndBack()
         {
-            foreach (var (unicode, krutiDev) in new[] { ("कमल", "dey"), ("राम", "jke"), ("किताब", "fdrkc"), ("भारत", "Hkkjr"), ("", "") })
+            // KrutiDev writes the i-matra before a conjunct (स्थिति) or a nukta letter's neighbour (लड़कियां), and the reph after a conjunct (अर्घ्य)
+            foreach (var (unicode, krutiDev) in new[] { ("कमल", "dey"), ("राम", "jke"), ("किताब", "fdrkc"), ("भारत", "Hkkjr"), ("", ""),
+                ("स्थिति", "fLFkfr"), ("लड़कियां", "yM+fd;ka"), ("अर्घ्य", "v?;Z") })
             {
                 Assert.Equal(krutiDev, Replacer(FontName.Unicode, FontName.KurtiDev, unicode));
                 Assert.Equal(unicode, Replacer(FontName.KurtiDev, FontName.Unicode, krutiDev));
             }
+        }
+
+        [Fact]
+        public void AnIMatraBeforeAHalfConsonantAfterTheStartOrAtTheEndOfTheText()
+        {
+            // the conjunct with tra is joined where it stands, keeping the letters before it
+            Assert.StartsWith("मन्त्रि", Replacer(FontName.KurtiDev, FontName.Unicode, "efU="));
+            Assert.StartsWith("किताब", Replacer(FontName.KurtiDev, FontName.Unicode, "fdrkc fL"));
         }
     }
 }

@@ -542,7 +542,7 @@ public class ConvertHindi
                             {
                                 if (CheckConsonal(aryAlphaSplit[0]) & aryAlphaSplit[1] == (char)2381)
                                 {
-                                    if (aryAlphaSplit.Length >= 2)
+                                    if (aryAlphaSplit.Length > 2)
                                     {
                                         alphaString[i] = alphaString[i - 1];
                                         alphaString[i - 1] = "ि";
@@ -555,6 +555,12 @@ public class ConvertHindi
                                         alphaString[i - 2] = "ि";
                                         i -= 2;
                                     }
+                                }
+                                else
+                                {
+                                    alphaString[i] = alphaString[i - 1];
+                                    alphaString[i - 1] = "ि";
+                                    i -= 1;
                                 }
                             }
                             else
@@ -617,27 +623,27 @@ public class ConvertHindi
                                     }
                                 }
 
-                                if (alphaString[i + 2] == "त्र")
+                                if (i + 2 < alphaString.Length && alphaString[i + 2] == "त्र")
                                 {
-                                    alphaString[0] = "स्त्रि";
-                                    alphaString[1] = "";
-                                    alphaString[2] = "";
-                                    if (alphaString.Length >= 5)
+                                    alphaString[i] = alphaString[i + 1] + "त्रि";
+                                    alphaString[i + 1] = "";
+                                    alphaString[i + 2] = "";
+                                    if (alphaString.Length >= i + 5)
                                     {
-                                        alphaString[1] = alphaString[i + 3];
-                                        alphaString[2] = alphaString[i + 4];
-                                        alphaString[3] = "";
-                                        alphaString[4] = "";
-                                        if (alphaString.Length > 6)
+                                        alphaString[i + 1] = alphaString[i + 3];
+                                        alphaString[i + 2] = alphaString[i + 4];
+                                        alphaString[i + 3] = "";
+                                        alphaString[i + 4] = "";
+                                        if (alphaString.Length > i + 6)
                                         {
-                                            alphaString[3] = alphaString[5];
-                                            alphaString[4] = "";
-                                            alphaString[5] = "";
+                                            alphaString[i + 3] = alphaString[i + 5];
+                                            alphaString[i + 4] = "";
+                                            alphaString[i + 5] = "";
                                         }
                                     }
                                 }
 
-                                if (alphaString.Length >= 6 && alphaString[i + 2] == "द्र")
+                                if (alphaString.Length >= 6 && i + 2 < alphaString.Length && alphaString[i + 2] == "द्र")
                                 {
                                     List<string> list = alphaString.ToList();
                                     list.RemoveAt(i);
@@ -690,7 +696,7 @@ public class ConvertHindi
                             {
                                 if (CheckConsonal(aryAlphaSplit[0]) & aryAlphaSplit[1] == (char)2381)
                                 {
-                                    if (aryAlphaSplit.Length >= 2)
+                                    if (aryAlphaSplit.Length > 2)
                                     {
                                         alphaString[i] = alphaString[i - 1];
                                         alphaString[i - 1] = "र्";
