@@ -4,8 +4,12 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace GemstoneExplorer.Tests
 {
@@ -66,5 +70,39 @@ namespace GemstoneExplorer.Tests
         {
             if (!process.HasExited) process.Kill();
         }
+    }
+
+    /// <summary>A server on a free loopback port that answers every request with one status and body, once let through (at most ten seconds later).</summary>
+    public sealed class FixedReply : IDisposable
+    {
+        readonly HttpListener listener = new HttpListener();
+        public ManualResetEventSlim Gate { get; } = new ManualResetEventSlim(true);
+        public string Address { get; }
+
+        public FixedReply(int status, string body)
+        {
+            var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            Address = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
+            probe.Stop();
+            listener.Prefixes.Add(Address);
+            listener.Start();
+            Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    var context = listener.GetContext();
+                    Gate.Wait(TimeSpan.FromSeconds(10));
+                    context.Response.StatusCode = status;
+                    context.Response.OutputStream.Write(Encoding.UTF8.GetBytes(body));
+                    context.Response.Close();
+                }
+            });
+        }
+
+        public Dictionary<string, string> Environment => new Dictionary<string, string>
+            { ["HOROSCOPE_SERVICE_URL"] = Address, ["FEEDBACK_SERVICE_URL"] = Address.TrimEnd('/') };
+
+        public void Dispose() => listener.Close();
     }
 }

@@ -43,6 +43,12 @@ namespace GemstoneExplorer.Tests
             SignIn(phone.Tap("Sign In"), "ravi@example.com", "wrong").Expect("The password is not correct");
             SignIn(phone, "uma@example.com", "secret").Expect("Your account is not verified, please check the verification mail.").Tap("Close");
             SignIn(phone, "nobody@example.com", "secret").Expect("This Email id is not associated with a Obralin account.");
+
+            // a service that answers that creating the account failed
+            using var failing = new FixedReply(200, "{\"error\":true,\"data\":false}");
+            using var second = LoginPage(service, failing.Environment).Tap("Sign Up");
+            second.Type("txtName", "Ravi").Type("txtEmail", "ravi@example.com").Type("txtPassword", "secret").Tap("ButtonContinue");
+            second.Expect("Something went wrong, please try again after sometime").Tap("Close").Find("ButtonContinue");
         }
 
         [Fact]
@@ -86,6 +92,15 @@ namespace GemstoneExplorer.Tests
             phone.Type("txtFeedback", "More gems, please").Tap("btnSubmit").Expect("Thanks for your Suggestion").Tap("Close");
             Assert.Contains("[feedback] ObralinGemstoneKundali: More gems, please", service.Printed());
             Assert.Empty(phone.All("Button"));
+
+            // a slow service that then answers with a server error page: the screen is not held up meanwhile, and the error is shown
+            using var failing = new FixedReply(500, "<html>Internal Server Error</html>");
+            failing.Gate.Reset();
+            using var second = Phone.Installed("en", null, failing.Environment, Phone.Asha);
+            second.Menu().Tap("Send Feedback").Type("txtFeedback", "More gems, please").Tap("btnSubmit");
+            Assert.StartsWith("popup: LoadScreen", second.ScreenText);
+            failing.Gate.Set();
+            second.Do("show").Expect("Something went wrong, please try again after sometime");
         }
 
         [Fact]

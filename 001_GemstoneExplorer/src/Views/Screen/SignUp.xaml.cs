@@ -105,6 +105,11 @@ namespace GemstoneExplorer.Views.Screen
                         return true;
                     }                
                 }
+                else
+                {
+                    Globals.ClosePopup();
+                    await PopupNavigation.Instance.PushAsync(new AlertPopUp("Error", "Something went wrong, please try again after sometime"));
+                }
             }
             catch (Exception ex)
             {

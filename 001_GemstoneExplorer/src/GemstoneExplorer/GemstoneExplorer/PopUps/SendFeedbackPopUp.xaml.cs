@@ -107,7 +107,7 @@ namespace GemstoneExplorer.PopUps
             }
         }
 
-        public Task<ApiProperty> Sendfeedback(string message, string appname, string IpAdress)
+        public async Task<ApiProperty> Sendfeedback(string message, string appname, string IpAdress)
         {
             var baseUrl = Environment.GetEnvironmentVariable("FEEDBACK_SERVICE_URL") ?? "https://valtevia.example";
             var client = new RestClient(baseUrl);
@@ -117,14 +117,14 @@ namespace GemstoneExplorer.PopUps
             request.AddParameter("message", message);
             request.AddParameter("appname", appname);
             request.AddParameter("ip", IpAdress);
-            IRestResponse response = client.Execute(request);
-            if (!string.IsNullOrEmpty(response.ErrorMessage))
+            IRestResponse response = await client.ExecuteAsync(request);
+            if (!response.IsSuccessful)
             {
-                return Task.FromResult(new ApiProperty { Posted = false, Error = response.ErrorMessage });
+                return new ApiProperty { Posted = false, Error = response.ErrorMessage };
             }
             JObject content = (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(response.Content);
             Value = (bool)content["result"];
-           return Task.FromResult(new ApiProperty { Posted = Value, Error = null });
+           return new ApiProperty { Posted = Value, Error = null };
         }
 
         private void btnClose_Clicked(object sender, EventArgs e)
