@@ -233,10 +233,10 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                 DateTime parsedDate;
 
                 //Parse the date in yyyy-MM-dd
-                if (!DateTime.TryParseExact(CurrentUserInfo.Dob, "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out parsedDate))
+                if (!DateTime.TryParseExact(CurrentUserInfo.Dob, "yyyy-MM-dd", System.Globalization.CultureInfo.CreateSpecificCulture("en-US"), System.Globalization.DateTimeStyles.None, out parsedDate))
                 {
                     //Parse the date in d MMM yyyy
-                    if (!DateTime.TryParseExact(CurrentUserInfo.Dob, "d MMM yyyy", null, System.Globalization.DateTimeStyles.None, out parsedDate))
+                    if (!DateTime.TryParseExact(CurrentUserInfo.Dob, "d MMM yyyy", System.Globalization.CultureInfo.CreateSpecificCulture("en-US"), System.Globalization.DateTimeStyles.None, out parsedDate))
                     {
                         throw new Exception("Invalid format of DOB");
                     }
@@ -265,7 +265,7 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                 birthDetails.LongEW = CurrentUserInfo.LongDir.ToUpper() == "E" ? Calculator202x.Calculator.LongitudeEastWest.East : Calculator202x.Calculator.LongitudeEastWest.West;
 
                 DateTime parsedTime;
-                if (!DateTime.TryParseExact(CurrentUserInfo.BirthTime, "h:mm tt", null, System.Globalization.DateTimeStyles.None, out parsedTime))
+                if (!DateTime.TryParseExact(CurrentUserInfo.BirthTime, "h:mm tt", System.Globalization.CultureInfo.CreateSpecificCulture("en-US"), System.Globalization.DateTimeStyles.None, out parsedTime))
                 {
                     throw new Exception("Invalid format of the birth time");
                 }

@@ -96,13 +96,13 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                     case Navigator.PredictionPages.EffectivenessOfGemstones:                        
                         SubHead = Language.GetValue(Language.AstroTopic.Gemstone, "Gen", "IntroHead");
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.EffectivenessOfGemstones);
-                        BindUI(pageNum);
+                        if (lastThumb.Id == 6) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.AuspiciousGemstones:
                         SubHead = Globals.InterfaceLangModel.Horoscope.P1.AuspiciousGemstones;
                         View.Content = new AuspiciousGemstones();
-                        if (lastThumb.Id == 6)
+                        if (lastThumb.Id == 5)
                         {
                             BindUINext(pageNum);
                         }
