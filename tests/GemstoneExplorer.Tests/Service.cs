@@ -32,8 +32,11 @@ namespace GemstoneExplorer.Tests
         }
 
         /// <summary>What the app needs to reach this service instead of the maker's.</summary>
-        public Dictionary<string, string> Environment => new Dictionary<string, string>
-            { ["HOROSCOPE_SERVICE_URL"] = Address, ["FEEDBACK_SERVICE_URL"] = Address.TrimEnd('/') };
+        public Dictionary<string, string> Environment => EnvironmentOf(Address);
+
+        /// <summary>The settings that point the app at a server at this address.</summary>
+        public static Dictionary<string, string> EnvironmentOf(string address) => new Dictionary<string, string>
+            { ["HOROSCOPE_SERVICE_URL"] = address, ["FEEDBACK_SERVICE_URL"] = address.TrimEnd('/') };
 
         /// <summary>Lines the service printed so far (the e-mails it would have sent, the feedback it stored).</summary>
         public List<string> Printed()
@@ -100,8 +103,7 @@ namespace GemstoneExplorer.Tests
             });
         }
 
-        public Dictionary<string, string> Environment => new Dictionary<string, string>
-            { ["HOROSCOPE_SERVICE_URL"] = Address, ["FEEDBACK_SERVICE_URL"] = Address.TrimEnd('/') };
+        public Dictionary<string, string> Environment => Service.EnvironmentOf(Address);
 
         public void Dispose() => listener.Close();
     }
