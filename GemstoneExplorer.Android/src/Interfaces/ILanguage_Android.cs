@@ -11,10 +11,10 @@ using static GemstoneExplorer.Models.AstroDataModel;
 using SQLite;
 using Xamarin.Forms;
 
-[assembly: Dependency(typeof(GemstoneExplorer.Interfaces.Droid.ILanguage_Andoird))]
+[assembly: Dependency(typeof(GemstoneExplorer.Interfaces.Droid.ILanguage_Android))]
 namespace GemstoneExplorer.Interfaces.Droid
 {
-    public class ILanguage_Andoird : LanguageInterface
+    public class ILanguage_Android : LanguageInterface
     {
         public static string Query;
         SQLiteConnection Con = null;
