@@ -69,20 +69,20 @@ namespace GemstoneExplorer.Views.Controls
                 TwelfthHouse.Text = Convert.ToString((int)sign);
         }
 
-        public void AddPlanetToHouse(House house, string signShortName, PlanetEnu signName)
+        public void AddPlanetToHouse(House house, string planetShortName, PlanetEnu planet)
         {
             if (house == House.FIRST)
             {
-                if (signName == PlanetEnu.ASC)
+                if (planet == PlanetEnu.ASC)
                 {
-                    AscLabel.Text = signShortName;
-                    AscLabel.ClassId = signName.ToString();;
+                    AscLabel.Text = planetShortName;
+                    AscLabel.ClassId = planet.ToString();;
                 }
                 else
                 {
                     Label label = new Label();
-                    label.ClassId = signName.ToString();
-                    label.Text = signShortName;
+                    label.ClassId = planet.ToString();
+                    label.Text = planetShortName;
                     label.HeightRequest = 20;
                     label.Margin = 2;
                     label.TextColor = Color.FromHex("#491c36");
@@ -100,8 +100,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.SECOND)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -117,8 +117,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.THIRD)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -134,8 +134,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.FOURTH)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -151,8 +151,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.FIFTH)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -168,8 +168,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.SIXTH)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -185,8 +185,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.SEVENTH)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -203,8 +203,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.EIGHTH)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -221,8 +221,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.NINTH)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -239,8 +239,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.TENTH)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -257,8 +257,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.ELEVENTH)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");
@@ -275,8 +275,8 @@ namespace GemstoneExplorer.Views.Controls
             if (house == House.TWELFTH)
             {
                 Label label = new Label();
-                label.ClassId = signName.ToString();
-                label.Text = signShortName;
+                label.ClassId = planet.ToString();
+                label.Text = planetShortName;
                 label.HeightRequest = 20;
                 label.Margin = 2;
                 label.TextColor = Color.FromHex("#491c36");

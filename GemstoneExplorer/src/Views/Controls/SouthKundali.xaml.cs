@@ -82,22 +82,22 @@ namespace ManglikYoga.Views.Controls
 
         }
 
-        public void AddPlanetToHouse(House house, string signShortName, PlanetEnu signName)
+        public void AddPlanetToHouse(House house, string planetShortName, PlanetEnu planet)
         {
             if (house == House.One)
             {
-                if(signName == PlanetEnu.Asc)
+                if(planet == PlanetEnu.Asc)
                 {
                     
-                     AscLabel.Text = signShortName;
-                     AscLabel.ClassId = Convert.ToString(signName);
+                     AscLabel.Text = planetShortName;
+                     AscLabel.ClassId = Convert.ToString(planet);
                     
                 }
                 else
                 {
                     Label planetLabel = new Label();
-                    planetLabel.ClassId = Convert.ToString(signName);
-                    planetLabel.Text = signShortName;
+                    planetLabel.ClassId = Convert.ToString(planet);
+                    planetLabel.Text = planetShortName;
                     planetLabel.HeightRequest = 20;
                     planetLabel.Margin = 2;
                     planetLabel.TextColor = Color.FromHex("#491c36");
@@ -116,8 +116,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Two)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -134,8 +134,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Three)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -152,8 +152,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Four)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -172,8 +172,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Five)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -192,8 +192,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Six)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -211,8 +211,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Seven)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -230,8 +230,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Eight)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -249,8 +249,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Nine)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -268,8 +268,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Ten)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -287,8 +287,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Eleven)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
@@ -306,8 +306,8 @@ namespace ManglikYoga.Views.Controls
             if (house == House.Twelve)
             {
                 Label planetLabel = new Label();
-                planetLabel.ClassId = Convert.ToString(signName);
-                planetLabel.Text = signShortName;
+                planetLabel.ClassId = Convert.ToString(planet);
+                planetLabel.Text = planetShortName;
                 planetLabel.HeightRequest = 20;
                 planetLabel.Margin = 2;
                 planetLabel.TextColor = Color.FromHex("#491c36");
