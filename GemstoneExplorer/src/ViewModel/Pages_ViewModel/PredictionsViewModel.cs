@@ -96,13 +96,13 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                     case Navigator.PredictionPages.EffectivenessOfGemstones:                        
                         SubHead = Language.GetValue(Language.AstroTopic.Gemstone, "Gen", "IntroHead");
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.EffectivenessOfGemstones);
-                        if (lastThumb.Id == 6) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.EffectivenessOfGemstones) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.AuspiciousGemstones:
                         SubHead = Globals.InterfaceLangModel.Horoscope.P1.AuspiciousGemstones;
                         View.Content = new AuspiciousGemstones();
-                        if (lastThumb.Id == 5)
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.AuspiciousGemstones)
                         {
                             BindUINext(pageNum);
                         }
@@ -115,37 +115,37 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                     case Navigator.PredictionPages.GemstoneForLuck:
                         ShowGemSubHeading(Gemstone.Mode.Luck);
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemstoneForLuck);
-                        if (lastThumb.Id == 7) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemstoneForLuck) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemstoneForMentalPeace:
                         ShowGemSubHeading(Gemstone.Mode.Mind);
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemstoneForMentalPeace);
-                        if (lastThumb.Id == 8) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemstoneForMentalPeace) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemstoneForHealth:
                         ShowGemSubHeading(Gemstone.Mode.Body);
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemstoneForHealth);
-                        if (lastThumb.Id == 9) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemstoneForHealth) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemstoneForFamilyWelfare:
                         ShowGemSubHeading(Gemstone.Mode.Family);
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemstoneForFamilyWelfare);
-                        if (lastThumb.Id == 10) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemstoneForFamilyWelfare) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemstoneForIncome:
                         ShowGemSubHeading(Gemstone.Mode.Income);
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemstoneForIncome);
-                        if (lastThumb.Id == 11) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemstoneForIncome) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemstoneForChildren:
                         ShowGemSubHeading(Gemstone.Mode.Child);
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemstoneForChildren);
-                        if (lastThumb.Id == 12) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemstoneForChildren) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemsForLuck:
@@ -165,7 +165,7 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                         }
 
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemsForLuck);
-                        if (lastThumb.Id == 13) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemsForLuck) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemsForMentalPeace:
@@ -184,7 +184,7 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                         }
 
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemsForMentalPeace);
-                        if (lastThumb.Id == 14) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemsForMentalPeace) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemsForBody:
@@ -203,7 +203,7 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                         }
 
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemsForBody);
-                        if (lastThumb.Id == 15) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemsForBody) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemsForFamily:
@@ -222,7 +222,7 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                         }
 
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemsForFamily);
-                        if (lastThumb.Id == 16) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemsForFamily) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemsForIncome:
@@ -241,7 +241,7 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                         }
 
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemsForIncome);
-                        if (lastThumb.Id == 17) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemsForIncome) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
 
                     case Navigator.PredictionPages.GemsForChild:
@@ -260,7 +260,7 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
                         }
 
                         View.Content = new GemstonePredictionMantra(Navigator.PredictionPages.GemsForChild);
-                        if (lastThumb.Id == 18) { BindUINext(pageNum); } else { BindUI(pageNum); };
+                        if (lastThumb.Id == (int)Navigator.PredictionPages.GemsForChild) { BindUINext(pageNum); } else { BindUI(pageNum); };
                         break;
                 }
             }
