@@ -128,9 +128,11 @@ namespace GemstoneExplorer.Tests
         public bool Shows(string text) => Screen.Any(i => i.Value == text || i.Value.Contains(text));
         public string Value(string name) => Find(name).Value;
 
-        /// <summary>Fails, showing the screen, unless some element shows this text.</summary>
+        /// <summary>Fails, showing the screen, unless some element shows this text (looked for again while the app shows it is loading).</summary>
         public Phone Expect(string text)
         {
+            for (var looks = 0; !Shows(text) && All("Loading").Any() && looks < 25; looks++)
+                Do("show");
             if (!Shows(text))
                 throw new Xunit.Sdk.XunitException($"\"{text}\" is not on the screen:\n{ScreenText}\n{string.Join("\n", Log)}");
             return this;
