@@ -100,7 +100,7 @@ namespace GemstoneExplorer.Tests
             second.Menu().Tap("Send Feedback").Type("txtFeedback", "More gems, please").Tap("btnSubmit");
             Assert.StartsWith("popup: LoadScreen", second.ScreenText);
             failing.Gate.Set();
-            second.Do("show").Expect("Something went wrong, please try again after sometime");
+            second.Expect("Something went wrong, please try again after sometime");
         }
 
         [Fact]
