@@ -743,20 +743,20 @@ public class ConvertHindi
 
                     current -= 1;
 
-                    if (current == 0)
+                    if (current == 0 && !CheckConsonal(alphaString[0].ToCharArray()[0]))
                     {
-                        break;
+                        continue;
                     }
                     List<string> list = alphaString.ToList();
                     list.RemoveAt(i);
                     list.Insert(current, "र्");
                     alphaString = list.ToArray();
-                    i = current - 1;
+                    i = Math.Max(current - 1, 0);
                 }
 
                 // To Move र in Next Letter
 
-                if (alphaString[i] == "\u200D")
+                if (alphaString[i] == "\u200D" && i + 1 < alphaString.Length)
                 {
                     alphaString[i] = "र्" + alphaString[i + 1];
                     alphaString[i + 1] = "ि";

@@ -25,5 +25,12 @@ namespace GemstoneExplorer.Tests
             Assert.StartsWith("मन्त्रि", Replacer(FontName.KurtiDev, FontName.Unicode, "efU="));
             Assert.StartsWith("किताब", Replacer(FontName.KurtiDev, FontName.Unicode, "fdrkc fL"));
         }
+
+        [Fact]
+        public void ARephOnTheFirstLetterAndAJoinerAtTheEndOfTheText()
+        {
+            Assert.Equal("र्का", Replacer(FontName.KurtiDev, FontName.Unicode, "dkZ"));
+            Assert.StartsWith("क", Replacer(FontName.KurtiDev, FontName.Unicode, "dÆ"));
+        }
     }
 }

@@ -62,5 +62,13 @@ namespace GemstoneExplorer.Tests
             phone.Type("txtTimeZone", "5.").Tap("btnSubmit").Expect("Please enter a valid time zone");
             phone.Type("txtTimeZone", "5.5").Tap("btnSubmit").Expect("Your Horoscope");
         }
+
+        [Fact]
+        public void AZoneTheCalculationCannotReadIsReportedOnTheHoroscope()
+        {
+            using var phone = Phone.Installed("en");
+            PickDateAndTime(phone.Type("txtName", "Kiran"), "1990-07-15", "6:30 AM").Tap("txtBirthPlace").Type("txtSearchBox", "Delhi").Tap("New Delhi | India");
+            phone.Type("txtTimeZone", "5:30").Tap("btnSubmit").Expect("Invalid format of timezone");
+        }
     }
 }

@@ -10,8 +10,10 @@ using static GemstoneExplorer.Models.HoroscopeModel;
 using Horoscope = GemstoneExplorer.Models.HoroscopeModel.Horoscope;
 using static GemstoneExplorer.Models.UserDataModel;
 using GemstoneExplorer.Views.Pages;
+using GemstoneExplorer.Views.PopUps;
 using HoroCalc202x;
 using RestSharp;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -106,7 +108,7 @@ namespace GemstoneExplorer.ViewModel.Pages_ViewModel
             NavSubheading = InterfaceLangModel.Horoscope.P1.YourMantraHoroscope;
             UserName = CurrentUserInfo.Name;
 
-            BindData().SafeFireAndForget();
+            BindData().SafeFireAndForget(e => Device.BeginInvokeOnMainThread(() => PopupNavigation.Instance.PushAsync(new AlertPopUp("Alert", e.Message))));
         }
         public async Task BindData()
         {

@@ -70,6 +70,11 @@ namespace GemstoneExplorer.Views.Forms
                 lblEmail.Text = Globals.LoginModel.EmailId;
                 _menuList.Add(logout);
             }
+            else
+            {
+                BeforeLogin.IsVisible = true;
+                AfterLogin.IsVisible = false;
+            }
             navigationDrawerList.ItemsSource = _menuList;
 
             Detail = new NavigationPage(new SelectUser());
@@ -141,11 +146,11 @@ namespace GemstoneExplorer.Views.Forms
             Load();
         }
 
-        async void Logout()
+        void Logout()
         {
             Globals.LoginModel.Active = false;
             Models.LoginModel.UpdateUserLoginInfo();
-            await Application.Current.MainPage.Navigation.PushModalAsync(new SideBar(), true);
+            Load();
         }
     }
 }
