@@ -155,9 +155,12 @@ namespace Xamarin.Essentials
 {
     public static class Platform
     {
-        /// <summary>Reads the package name from the app's manifest (copied beside the program).</summary>
+        public static global::Android.App.Activity CurrentActivity { get; private set; }
+
+        /// <summary>Keeps the activity and reads the package name from the app's manifest (copied beside the program).</summary>
         public static void Init(global::Android.App.Activity activity, Bundle bundle)
         {
+            CurrentActivity = activity;
             var manifest = System.IO.Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml");
             if (System.IO.File.Exists(manifest))
                 AppInfo.PackageName = (string)XDocument.Load(manifest).Root.Attribute("package");

@@ -125,6 +125,8 @@ namespace GemstoneExplorer.Tests
             ?? throw new Xunit.Sdk.XunitException($"\"{nameOrText}\" is not on the screen:\n{ScreenText}");
 
         public IEnumerable<Item> All(string kind) => Screen.Where(i => i.Kind == kind);
+        /// <summary>The files the app's process holds open.</summary>
+        public List<string> OpenFiles() => Directory.GetFiles($"/proc/{process.Id}/fd").Select(f => new FileInfo(f).LinkTarget).ToList();
         public bool Shows(string text) => Screen.Any(i => i.Value == text || i.Value.Contains(text));
         public string Value(string name) => Find(name).Value;
 

@@ -41,6 +41,11 @@ namespace GemstoneExplorer.Tests
             phone.Expect("Enter your birth details");
             phone.Menu();
             phone.Expect("Change Language");
+            // one connection to each database in use, and the shipped copies closed once copied
+            var files = phone.OpenFiles();
+            Assert.Single(files, f => f.EndsWith("Documents/GemstoneExplorer.db"));
+            Assert.Single(files, f => f.Contains("Documents/Gemstone."));
+            Assert.DoesNotContain(files, f => f.Contains("/Assets/"));
         }
     }
 }

@@ -32,7 +32,7 @@ namespace GemstoneExplorer.Droid
             if (e.OldElement != null || Element == null)
                 this.Control.Touch -= ButtonTouched;
 
-            if (Control != null)
+            if (Control != null && e.NewElement != null)
             {
                 try
                 {

@@ -20,7 +20,7 @@ namespace GemstoneExplorer.Droid
         public void CloseAppWithToast()
         {
             ShowToast("Thank you for using Obralin Gemstone Kundali");
-            CloseApp();
+            Xamarin.Essentials.Platform.CurrentActivity.Finish();
         }
 
         public void ShowToastAddFav() => ShowToast("Added to favourites");

@@ -28,9 +28,11 @@ namespace GemstoneExplorer.Interfaces.Droid
                 using (var Db = new FileStream(Globals.InterfaceAndroidPath, FileMode.Create, FileAccess.Write))
                 {
                     AssetManager assets = global::Android.App.Application.Context.Assets;
-                    assets.Open($"Gemstone.{languageID}").CopyTo(Db);
+                    using (var asset = assets.Open($"Gemstone.{languageID}"))
+                        asset.CopyTo(Db);
                 }
             }
+            Con?.Close();
             Con = new SQLiteConnection(Globals.InterfaceAndroidPath, true);
             return Con;
         }
@@ -43,7 +45,8 @@ namespace GemstoneExplorer.Interfaces.Droid
                 using (var languageFile = new FileStream(languageFilePath, FileMode.OpenOrCreate, FileAccess.Write))
                 {
                     AssetManager assets = global::Android.App.Application.Context.Assets;
-                    assets.Open(xmlfile).CopyTo(languageFile);
+                    using (var asset = assets.Open(xmlfile))
+                        asset.CopyTo(languageFile);
                 }
             }
             return languageFilePath;

@@ -28,9 +28,11 @@ namespace GemstoneExplorer.Droid
                 using (var Db = new FileStream(Globals.DbAndroidPath, FileMode.Create, FileAccess.Write))
                 {
                     AssetManager assets = global::Android.App.Application.Context.Assets;
-                    assets.Open(Globals.DbName).CopyTo(Db);
+                    using (var asset = assets.Open(Globals.DbName))
+                        asset.CopyTo(Db);
                 }
             }
+            con?.Close();
             con = new SQLiteConnection(Globals.DbAndroidPath, true);
             Globals.SQLiteConnection = con;
             return con;
@@ -99,6 +101,7 @@ namespace GemstoneExplorer.Droid
         }
         public string GetCountryName(int countryid)
         {
+            countryname = null;
             Query = "SELECT name FROM astrocountry Where id=" + countryid.ToString();
             var p = con.Query<CountryList>(Query);
             foreach (var counrtyname in p)
